@@ -1,0 +1,38 @@
+using UnityEngine;
+
+[System.Serializable]
+public class RockSpawn : MonoBehaviour
+{
+    public Transform Rock1;
+    public Transform Rock2;
+    public Transform Rock3;
+    
+    public int number;
+    
+    
+    public void Spawn(){
+        // Random.Range with ints gives 0 to 3, so 0 spawns nothing: a one-in-four chance of no
+        // rock.
+        number = Random.Range(0, 4);
+        
+        if (number == 1){
+            GameObject rock1 = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Rock1", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+        }
+        
+        if (number == 2){
+            GameObject rock2 = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Rock2", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+        }
+        
+        if (number == 3){
+            GameObject rock3 = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Rock3", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+        }
+        
+    }
+    
+    /// <summary>
+    /// Main is not a Unity message, so this InvokeRepeating only runs if something else calls Main.
+    /// </summary>
+    void Main(){
+        InvokeRepeating("Spawn", 2, 13);
+    }
+}
