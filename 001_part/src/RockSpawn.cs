@@ -29,10 +29,7 @@ public class RockSpawn : MonoBehaviour
         
     }
     
-    /// <summary>
-    /// Main is not a Unity message, so this InvokeRepeating only runs if something else calls Main.
-    /// </summary>
-    void Main(){
+    void Start(){
         InvokeRepeating("Spawn", 2, 13);
     }
 }

@@ -11,6 +11,7 @@ public class SignIn : MonoBehaviour
             GoogleGPGS.Instance().Login();
             Globals.logtry++;
         } 
+        Globals.loggedin = GoogleGPGS.Instance().IsUserLoggedIn() ? 1 : 0;
         if (Globals.logtry >= 5){
             Globals.logtry = 0;
         } else {
