@@ -443,7 +443,7 @@ namespace UnityEngine
             routines.Clear();
             Physics2D.Clear();
             Levels[index]();
-            foreach (var c in Objects.SelectMany(o => o.components).ToList())
+            foreach (var c in Components())
                 Send(c, "Awake");
         }
 
@@ -472,7 +472,7 @@ namespace UnityEngine
         /// </summary>
         public static void Step()
         {
-            foreach (var c in Objects.SelectMany(o => o.components).ToList())
+            foreach (var c in Components())
                 if (!c.started && c.gameObject.activeInHierarchy) {
                     c.started = true;
                     Send(c, "Start");
@@ -503,6 +503,11 @@ namespace UnityEngine
             }
         }
 
+        static List<Component> Components()
+        {
+            return Objects.SelectMany(o => o.components).ToList();
+        }
+
         internal static List<T> Live<T>() where T : Component
         {
             return Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
@@ -510,7 +515,7 @@ namespace UnityEngine
 
         static void Broadcast(string message)
         {
-            foreach (var c in Objects.SelectMany(o => o.components).ToList())
+            foreach (var c in Components())
                 Send(c, message);
         }
 
