@@ -37,10 +37,7 @@ public static class Scenes
         }
     }
 
-    /// <summary>
-    /// Scene 0. Objects update in the order built: CameraMoving before MoonManager, since on the fifth hit
-    /// StopMove has to see angrycounter 5 before MoonManager clears it.
-    /// </summary>
+    /// <summary>Scene 0. Objects update in the order built.</summary>
     static void Game()
     {
         var camera = Make("Main Camera", 0, 0);

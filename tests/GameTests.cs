@@ -90,10 +90,17 @@ public class GameTests : Play
         Assert.True(Sound(Moon).isPlaying && Sound(Moon).loop);
     }
 
-    [Fact]
-    public void TheFifthHitPopsTheMoonOutAndAHitSmallPlanetEatsAndEndsTheGame()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheFifthHitPopsTheMoonOutAndAHitSmallPlanetEatsAndEndsTheGame(bool moonUpdatesFirst)
     {
         StartGame();
+        if (moonUpdatesFirst) {
+            var camera = Camera.main.gameObject;
+            Engine.Objects.Remove(camera);
+            Engine.Objects.Add(camera);
+        }
         for (int i = 0; i < 5; i++)
             Hit();
         Assert.Equal("PopOut", Clip(Moon));

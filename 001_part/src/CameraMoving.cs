@@ -124,6 +124,7 @@ public class CameraMoving : MonoBehaviour
             Globals.moonspeed = 3 + Globals.hits/2;
             Globals.rocketinplay = 0;
             Globals.stopmoon = 0;
+            Globals.angrycounter = 0;
             //move is available again
             once = 0;
         }

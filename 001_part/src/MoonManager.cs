@@ -30,7 +30,7 @@ public class MoonManager : MonoBehaviour
         }
         
         // On the fifth angry hit the moon grows to 2.2 and moves 0.9 left for PopOut;
-        // CameraMoving.StopMove undoes both, and angrycounter goes back to 0.
+        // CameraMoving.StopMove undoes both and sets angrycounter back to 0.
         if (Globals.moonspeed == 0 && Globals.angrycounter == 5 && Globals.gameover == 0 && popout == 0){
             popout = 1;
             var y = 2.2f;
@@ -46,16 +46,15 @@ public class MoonManager : MonoBehaviour
             pos.x = x1;
             moon.transform.position = pos;
             moon.Play("PopOut");
-            Globals.angrycounter = 0;
             sing = 0;
-            popout = 0;
         }
         
-        // Chooses a singing loop by hits once the moon moves again; once = 0 re-arms the hit
-        // reaction.
+        // Chooses a singing loop by hits once the moon moves again; once = 0 and popout = 0 re-arm
+        // the hit reaction and the pop-out.
         if (Globals.moonspeed != 0 && Globals.gamestarted == 1 && sing == 0 && Globals.angrycounter != 5)
         {
             once = 0;
+            popout = 0;
             
             if (Globals.hits >= 1 && Globals.hits <= 6)
             {
