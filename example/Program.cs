@@ -32,7 +32,7 @@ public static class Scenes
         Engine.Prefab("Sprites/SmallPlanet", planet);
         foreach (var name in new[] { "Rock1", "Rock2", "Rock3" }) {
             var rock = Box(Make(name, 0, 0), "Untagged", 1, 1);
-            rock.AddComponent<k>();
+            rock.AddComponent<RockMove>();
             Engine.Prefab("Sprites/" + name, rock);
         }
     }

@@ -194,7 +194,7 @@ public class GameTests : Play
     public void RocksSpawnTwoSecondsAfterLoadThenEveryThirteenAndGoAtTheWall()
     {
         Engine.LoadLevel(0);
-        IEnumerable<GameObject> rocks() { return Engine.Objects.Where(o => o.GetComponent<k>() != null); }
+        IEnumerable<GameObject> rocks() { return Engine.Objects.Where(o => o.GetComponent<RockMove>() != null); }
         Engine.Wait(1.9f);
         Assert.Empty(rocks());
         Engine.Wait(0.2f);

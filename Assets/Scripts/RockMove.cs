@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class k : MonoBehaviour
+public class RockMove : MonoBehaviour
 {
     public int speed = 1;
     public float speeddown = 0.25f;
