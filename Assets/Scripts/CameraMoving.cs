@@ -106,19 +106,16 @@ public class CameraMoving : MonoBehaviour
         //stays 
         if (Globals.angrycounter == 5){
             yield return new WaitForSeconds(1.7f);
-            float y = 1.25f;
-            float z = 1.25f;
             var scale = moon.transform.localScale;
-            scale.y = y;
+            scale.y = 1.25f;
             moon.transform.localScale = scale;
-            scale.x = z;
+            scale.x = 1.25f;
             moon.transform.localScale = scale;
             //spawn moon from earth
-            GameObject smallmoon = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/SmallPlanet", typeof(GameObject)), moon.transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Sprites/SmallPlanet", typeof(GameObject)), moon.transform.position, Quaternion.identity);
             //move to earth position 
-            float x = moon.transform.position.x + 0.9f;
             var pos = moon.transform.position;
-            pos.x = x;
+            pos.x += 0.9f;
             moon.transform.position = pos;
             //plaer actions
             Globals.moonspeed = 3 + Globals.hits/2;

@@ -12,13 +12,11 @@ public class GrowTitle : MonoBehaviour
     {
         if (Globals.growtitle == 1)
         {
-            var y = transform.localScale.y + 0.05f;
             var scale = transform.localScale;
-            scale.y = y;
+            scale.y += 0.05f;
             transform.localScale = scale;
-            var x = transform.localScale.x + 0.05f;
             scale = transform.localScale;
-            scale.x = x;
+            scale.x += 0.05f;
             transform.localScale = scale;
         }
     }

@@ -33,17 +33,14 @@ public class MoonManager : MonoBehaviour
         // CameraMoving.StopMove undoes both and sets angrycounter back to 0.
         if (Globals.moonspeed == 0 && Globals.angrycounter == 5 && Globals.gameover == 0 && popout == 0){
             popout = 1;
-            var y = 2.2f;
             var scale = moon.transform.localScale;
-            scale.y = y;
+            scale.y = 2.2f;
             moon.transform.localScale = scale;
-            var x = 2.2f;
             scale = moon.transform.localScale;
-            scale.x = x;
+            scale.x = 2.2f;
             moon.transform.localScale = scale;
-            var x1 = moon.transform.position.x - 0.9f;
             var pos = moon.transform.position;
-            pos.x = x1;
+            pos.x -= 0.9f;
             moon.transform.position = pos;
             moon.Play("PopOut");
             sing = 0;

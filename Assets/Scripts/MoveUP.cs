@@ -27,19 +27,19 @@ public class MoveUP : MonoBehaviour
             Globals.stopmoon = 1;
             // 35 steps or fewer scores 10, 36 to 60 scores 20, and later hits score 30.
             if (count <= 35){
-                GameObject score = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Score10", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+                Instantiate(Resources.Load("Sprites/Score10", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
                 Globals.score += 10;
                 Globals.hits++;
                 Globals.angrycounter++;
             }
             if (count >= 36 && count <= 60){
-                GameObject score = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Score20", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+                Instantiate(Resources.Load("Sprites/Score20", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
                 Globals.score += 20;
                 Globals.hits++;
                 Globals.angrycounter++;
             }
             if (count >= 61){
-                GameObject score = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Score30", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+                Instantiate(Resources.Load("Sprites/Score30", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
                 Globals.score += 30;
                 Globals.hits++;
                 Globals.angrycounter++;
@@ -62,7 +62,7 @@ public class MoveUP : MonoBehaviour
             Globals.gameover = 1;
             Globals.moonspeed = 0;
             Globals.stopmoon = 1;
-            GameObject score = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/ScoreNone", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Sprites/ScoreNone", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
             Destroy(gameObject);
         }
     }

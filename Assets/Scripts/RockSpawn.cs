@@ -16,15 +16,15 @@ public class RockSpawn : MonoBehaviour
         number = Random.Range(0, 4);
         
         if (number == 1){
-            GameObject rock1 = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Rock1", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Sprites/Rock1", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
         }
         
         if (number == 2){
-            GameObject rock2 = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Rock2", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Sprites/Rock2", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
         }
         
         if (number == 3){
-            GameObject rock3 = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Rock3", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Sprites/Rock3", typeof(GameObject)), gameObject.transform.position, Quaternion.identity);
         }
         
     }

@@ -42,19 +42,14 @@ public class ShootScript : MonoBehaviour
             if(Physics.Raycast(ray, out hit, 20))
              {
 	             Debug.Log(hit.transform.name);
-                 GameObject rocket;
                  var v3 = ray.origin;
-                 var z = 0;
-                 v3.z = z;
-                 ray.origin = v3;
+                 v3.z = 0;
                  // The rocket spawns at the ray's x, on the z = 0 plane, 10 units below the
                  // camera.
-                 var y = campos.position.y - 10;
-                 v3 = ray.origin;
-                 v3.y = y;
+                 v3.y = campos.position.y - 10;
                  ray.origin = v3;
                  
-                 rocket = (GameObject)Instantiate((GameObject)Resources.Load("Sprites/Rocket", typeof(GameObject)), ray.origin, Quaternion.identity);
+                 Instantiate(Resources.Load("Sprites/Rocket", typeof(GameObject)), ray.origin, Quaternion.identity);
              }
              // This is set even when the raycast misses, so a missed tap still blocks further
              // shots until StopMove clears the flag.

@@ -32,13 +32,11 @@ public class ShrinkStartMoon : MonoBehaviour
                 audio.Play();
                 once = 1;
             }
-            var y = transform.localScale.y - 0.02f;
             var scale = transform.localScale;
-            scale.y = y;
+            scale.y -= 0.02f;
             transform.localScale = scale;
-            var x = transform.localScale.x - 0.02f;
             scale = transform.localScale;
-            scale.x = x;
+            scale.x -= 0.02f;
             transform.localScale = scale;
             if (transform.localScale.y <= 1.25f)
             {
@@ -49,13 +47,11 @@ public class ShrinkStartMoon : MonoBehaviour
         // then raises stopper to 2 so leave starts a single time.
         if (stopper == 1 && stopper <= 2)
         {
-            var y = 1.25f;
             var scale = transform.localScale;
-            scale.y = y;
+            scale.y = 1.25f;
             transform.localScale = scale;
-            var x = 1.25f;
             scale = transform.localScale;
-            scale.x = x;
+            scale.x = 1.25f;
             transform.localScale = scale;
             stopper++;
             StartCoroutine("leave");

@@ -12,23 +12,19 @@ public class SmallPlanet : MonoBehaviour
     void Awake(){
         // Resizes and moves the planet from the spawn point at the moon's centre: x 1 to the left
         // and y 0.65 up.
-        var x = 1.3f;
         var scale = transform.localScale;
-        scale.x = x;
+        scale.x = 1.3f;
         transform.localScale = scale;
-        var y = 1.3f;
         scale = transform.localScale;
-        scale.y = y;
+        scale.y = 1.3f;
         transform.localScale = scale;
         
-        var x1 = transform.position.x - 1;
         var pos = transform.position;
-        pos.x = x1;
+        pos.x -= 1;
         transform.position = pos;
         
-        var y1 = transform.position.y + 0.65f;
         pos = transform.position;
-        pos.y = y1;
+        pos.y += 0.65f;
         transform.position = pos;
         // Keeps the new planet from colliding with the moon it spawned from; this needs an object
         // named "TheMoon" in the scene.
@@ -39,13 +35,8 @@ public class SmallPlanet : MonoBehaviour
         // line up.
         if (Globals.smalldeath == 1 && once == 0 && personalhit == 1){
             once = 1;
-            var x = transform.position.x + 0;
             var pos = transform.position;
-            pos.x = x;
-            transform.position = pos;
-            var y = transform.position.y - 0.3f;
-            pos = transform.position;
-            pos.y = y;
+            pos.y -= 0.3f;
             transform.position = pos;
             self.Play("Eat");
             audio.Play();
@@ -55,14 +46,12 @@ public class SmallPlanet : MonoBehaviour
         // Keeps growing every frame until it is destroyed 1.2 seconds later.
         if (Globals.smalldeath == 1 && once == 1){
             
-            var x = transform.localScale.x + 0.1f;
             var scale = transform.localScale;
-            scale.x = x;
+            scale.x += 0.1f;
             transform.localScale = scale;
             
-            var y = transform.localScale.y + 0.1f;
             scale = transform.localScale;
-            scale.y = y;
+            scale.y += 0.1f;
             transform.localScale = scale;
             if (killer == 0)
             {
