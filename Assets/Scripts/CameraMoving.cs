@@ -34,9 +34,9 @@ public class CameraMoving : MonoBehaviour
         } else {
             goal.Play("Best");
         }
-        var y = bestline.position;
-        y.y = Globals.bestline;
-        bestline.position = y;
+        var pos = bestline.position;
+        pos.y = Globals.bestline;
+        bestline.position = pos;
     }
     
     void Update()
